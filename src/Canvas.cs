@@ -199,6 +199,10 @@ public class Canvas : MonoBehaviour {
 				entiteCarac.UpdateCaracteristiques();
 			}
 			PixelInvisible();
+		} else {
+			// IsDrawingGood then refuses it too.
+			textureCorps = null;
+			textureJambe = null;
 		}
 	}
 

@@ -60,7 +60,7 @@ public sealed class Play : IDisposable
 	{
 		Run("click btPlay", "frames 20");
 		DrawHero();
-		Run("click btValidate", "frames 2");
+		Run("click btValidate", "frames 30");
 	}
 
 	public static T Get<T>(string name) where T : Component

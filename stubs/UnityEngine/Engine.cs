@@ -35,9 +35,11 @@ namespace UnityEngine
 		/// <summary>While set, the object under the pointer, whatever the pointer's place (the player's click).</summary>
 		public static GameObject clickTarget;
 
-		/// <summary>A fresh engine: no object, scene, layer, input or time.</summary>
+		/// <summary>A fresh engine: no object (the old ones now equal null), scene, layer, input or time.</summary>
 		public static void Reset()
 		{
+			foreach (Component c in components)
+				c.destroyed = c.gameObject.destroyed = true;
 			objects = new List<GameObject>();
 			components = new List<Component>();
 			scenes = new Dictionary<string, Action>();
