@@ -118,4 +118,178 @@ public class JobTests
 			Assert.False(canvas.GridShown);
 		}
 	}
+
+	[Fact]
+	public void Job04_LearnKeys()
+	{
+		using (Play play = new Play())
+		{
+			play.ToLevel1();
+			Singleton s = Singleton.GetInstance();
+			play.Run("key 100", "key 113");
+			Assert.Equal((KeyCode)100, s.keyRight);
+			play.Run("load Level2", "frames 1", "key 100");
+			Assert.Equal(KeyCode.None, s.keyLeft);
+			play.Run("key 97");
+			Assert.Equal((KeyCode)97, s.keyLeft);
+			play.Run("load Level3", "frames 1", "key 119", "load Level6", "frames 1", "key 115");
+			Assert.Equal((KeyCode)119, s.keyJump);
+			Assert.Equal((KeyCode)115, s.keyShoot);
+		}
+	}
+
+	[Fact]
+	public void Job04_AGameStartedAtALevelKeepsTheDebugKeys()
+	{
+		using (Play play = new Play("Level9"))
+		{
+			Assert.Equal(KeyCode.RightArrow, Singleton.GetInstance().keyRight);
+			play.Run("key Backspace", "frames 60");
+			Assert.Equal(10, GameEngine.instance.levelID);
+			play.Run("key Backspace", "frames 60");
+			Assert.Null(GameObject.Find("GameEngine"));
+			Assert.NotNull(Camera.main);
+		}
+	}
+
+	[Fact]
+	public void Job05_MoveAndJump()
+	{
+		using (Play play = new Play("Level5"))
+		{
+			play.Run("frames 30", "keydown RightArrow", "frames 30");
+			Hero hero = GameEngine.instance.hero;
+			Assert.Equal(2.25f, hero.transform.position.x, 2);
+			Assert.NotEqual(1f, hero.transform.localScale.y);
+			Assert.NotEqual(1f, Play.Get<Transform>("leg").localScale.x);
+			Vector3 camera = Camera.main.transform.position;
+			Assert.True(camera.x > 0.5f);
+			Assert.Equal(camera.x * 0.5f, GameObject.FindWithTag("Background").transform.position.x, 3);
+			string printed = play.Run("keyup RightArrow", "frames 1", "key UpArrow");
+			Assert.Contains("[audio] Main Camera: jump", printed);
+			Assert.True(hero.rigidbody2D.velocity.y > 0);
+			Assert.True(hero.transform.localScale.y < 1);
+			Assert.DoesNotContain("jump", play.Run("frames 5", "key UpArrow"));
+			play.Run("frames 60");
+			Assert.Equal(0.5f, hero.transform.position.y, 2);
+			Assert.Equal(1f, hero.transform.localScale.y, 2);
+		}
+	}
+
+	[Fact]
+	public void Job06_TheGun()
+	{
+		using (Play play = new Play("Level6"))
+		{
+			play.Run("frames 30", "keydown RightArrow", "frames 30", "keyup RightArrow", "frames 1");
+			Assert.True(GameObject.Find("hudGun").activeSelf);
+			Assert.Null(GameObject.Find("Gun"));
+			Assert.NotNull(GameObject.FindWithTag("Hero").transform.Find("gun(Clone)"));
+			string printed = play.Run("key LeftArrow", "key Space");
+			Assert.Contains("[audio] Main Camera: shoot", printed);
+			Transform projectile = GameObject.Find("Projectile(Clone)").transform;
+			Assert.True(projectile.position.x < GameEngine.instance.hero.transform.position.x);
+			Assert.NotEqual(0f, projectile.rotation.eulerAngles.z);
+			play.Run("frames 28");
+			Assert.NotNull(GameObject.Find("Projectile(Clone)"));
+			play.Run("frames 2");
+			Assert.Null(GameObject.Find("Projectile(Clone)"));
+		}
+	}
+
+	[Fact]
+	public void Job07_EachKindDiesToTheAttackThatFirstKilledIt()
+	{
+		using (Play play = new Play("Level6"))
+		{
+			Singleton s = Singleton.GetInstance();
+			Assert.True(Play.Get<Rigidbody2D>("Enemy3").velocity.x > 0);
+			string printed = play.Run("frames 100");
+			Assert.Equal(Singleton.KillType.ball, s.enemy2);
+			Assert.Contains("[particles] particles(Clone)", printed);
+			Assert.Contains("[audio] Main Camera: hit", printed);
+			Assert.True(Play.Get<Rigidbody2D>("Enemy3").velocity.x < 0);
+			play.Run("keydown RightArrow", "frames 70", "keyup RightArrow", "frames 1", "key Space", "frames 20");
+			Assert.Equal(Singleton.KillType.gun, s.enemy1);
+			Assert.Null(GameObject.Find("Enemy1"));
+			printed = play.Run("click MouseTrigger");
+			Assert.Equal(Singleton.KillType.mouse, s.enemy3);
+			Assert.Contains("[audio] Main Camera: key", printed);
+			Assert.True(Play.Get<BoxCollider2D>("Key").enabled);
+			Assert.Equal(Color.white, Play.Get<SpriteRenderer>("Key").color);
+		}
+	}
+
+	[Fact]
+	public void Job07_AWrongStompKillsTheHero()
+	{
+		using (Play play = new Play("Level5"))
+		{
+			play.Run("click MouseTrigger", "frames 30");
+			Assert.Equal(Singleton.KillType.mouse, Singleton.GetInstance().enemy1);
+			play.Run("load Level5", "frames 30", "keydown RightArrow", "frames 100", "key UpArrow", "frames 28", "keyup RightArrow");
+			string printed = play.Run("frames 40");
+			Assert.Contains("[audio] Main Camera: error", printed);
+			Assert.Contains("[audio] Main Camera: die", printed);
+			Assert.NotNull(GameObject.Find("Enemy1"));
+		}
+	}
+
+	[Fact]
+	public void Job07_ADyingEnemyFreesTheKeyItCarries()
+	{
+		using (Play play = new Play("Level5"))
+		{
+			BoxCollider2D key = Play.Get<BoxCollider2D>("CarriedKey(Clone)");
+			Assert.False(key.enabled);
+			play.Run("frames 60");
+			Assert.Equal(Play.Get<Transform>("Enemy3").position.x, key.transform.position.x, 1);
+			play.Run("mouse " + key.transform.position.x.ToString(System.Globalization.CultureInfo.InvariantCulture) + " 0.4", "press", "frames 1", "release", "frames 1");
+			Assert.True(key.enabled);
+		}
+	}
+
+	[Fact]
+	public void Job08_KeyDoorNextLevel()
+	{
+		using (Play play = new Play("Level2"))
+		{
+			string printed = play.Run("keydown RightArrow", "frames 90", "keyup RightArrow", "frames 60");
+			Assert.DoesNotContain("door", printed);
+			Assert.Equal(2, GameEngine.instance.levelID);
+			printed = play.Run("keydown LeftArrow", "frames 150", "keyup LeftArrow");
+			Assert.Contains("[audio] Main Camera: key", printed);
+			Assert.True(GameObject.Find("hudKey").activeSelf);
+			Assert.Null(GameObject.Find("Key"));
+			printed = play.Run("keydown RightArrow", "frames 150", "keyup RightArrow");
+			Assert.Contains("[audio] Main Camera: door", printed);
+			Assert.Equal(Color.black, Play.Get<SpriteRenderer>("Door").color);
+			play.Run("frames 60");
+			Assert.Equal(3, GameEngine.instance.levelID);
+		}
+	}
+
+	[Fact]
+	public void Job09_DeathAndRetry()
+	{
+		using (Play play = new Play("Level5"))
+		{
+			string printed = play.Run("frames 30", "keydown LeftArrow", "frames 60", "keyup LeftArrow");
+			Assert.Contains("[particles] heroParticles", printed);
+			Assert.Contains("[audio] Main Camera: die", printed);
+			GameEngine level = GameEngine.instance;
+			play.Run("frames 30");
+			Hero hero = level.hero;
+			Assert.True(hero.transform.rotation.eulerAngles.z > 0);
+			Assert.Same(level, GameEngine.instance);
+			play.Run("frames 30");
+			Assert.NotSame(level, GameEngine.instance);
+			Assert.Equal(0f, hero.transform.position.x);
+			Assert.Equal("idle", State(hero));
+			level = GameEngine.instance;
+			play.Run("click btRetry");
+			Assert.NotSame(level, GameEngine.instance);
+			Assert.Contains("HitEnemey", play.Run("keydown RightArrow", "frames 150"));
+		}
+	}
 }

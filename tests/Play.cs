@@ -68,8 +68,10 @@ public sealed class Play : IDisposable
 		return GameObject.Find(name).GetComponent<T>();
 	}
 
+	/// <summary>A script's exception, logged by the engine as play goes on, fails the test.</summary>
 	public void Dispose()
 	{
 		Console.SetOut(console);
+		Assert.DoesNotContain("[exception]", output.ToString());
 	}
 }

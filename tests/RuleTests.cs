@@ -4,14 +4,18 @@ using Xunit;
 public class RuleTests
 {
 	[Fact]
-	public void AnAttackOwnedByOneKindKillsNoOtherKind()
+	public void CanKillEnemy_AKindDiesOnlyToItsOwnAttackAndAnAttackKillsOneKind()
 	{
 		using (new Play())
 		{
 			Singleton s = Singleton.GetInstance();
+			Assert.True(s.CanKillEnemy("Enemy2", Singleton.KillType.gun));
+			Assert.False(s.CanKillEnemy("Enemy4", Singleton.KillType.gun));
 			s.SetKillType("Enemy1", Singleton.KillType.jump);
 			Assert.False(s.CanKillEnemy("Enemy2", Singleton.KillType.jump));
 			Assert.True(s.CanKillEnemy("Enemy1", Singleton.KillType.jump));
+			Assert.False(s.CanKillEnemy("Enemy1", Singleton.KillType.ball));
+			Assert.False(s.CanKillEnemy("Enemy4", Singleton.KillType.jump));
 		}
 	}
 
