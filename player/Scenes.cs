@@ -195,8 +195,8 @@ public static class Scenes
 		}
 		if (levelID == 1)
 		{
-			Dialogue(2, "Welcome", "Walk on to the door", null, null);
-			Dialogue d = Dialogue(4, "Which way?", "Left", "Right", null);
+			Dialogue("Dialogue", 2, "Welcome", "Walk on to the door", null, null);
+			Dialogue d = Dialogue("DialogueOptions", 4, "Which way?", "Left", "Right", null);
 			d.ligne2IsOption = d.ligne3IsOption = true;
 		}
 		if (levelID == 4)
@@ -223,9 +223,9 @@ public static class Scenes
 			Sprite("Gun", 2, 0.5f, 0.5f, 0.5f, "Gun", true);
 	}
 
-	static Dialogue Dialogue(float x, string ligne1, string ligne2, string ligne3, string ligne4)
+	static Dialogue Dialogue(string name, float x, string ligne1, string ligne2, string ligne3, string ligne4)
 	{
-		GameObject zone = Make("Dialogue", x, 1);
+		GameObject zone = Make(name, x, 1);
 		Box(zone, 0.5f, 2, true);
 		Dialogue d = zone.AddComponent<Dialogue>();
 		d.prefabGUIDialogue = dialogueGui;

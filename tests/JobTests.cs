@@ -1,4 +1,5 @@
 using System.Linq;
+
 using UnityEngine;
 using Xunit;
 
@@ -290,6 +291,56 @@ public class JobTests
 			play.Run("click btRetry");
 			Assert.NotSame(level, GameEngine.instance);
 			Assert.Contains("HitEnemey", play.Run("keydown RightArrow", "frames 150"));
+		}
+	}
+
+	[Fact]
+	public void Job11_Dialogue()
+	{
+		using (Play play = new Play("Level1"))
+		{
+			play.Run("keydown RightArrow", "frames 20");
+			Assert.Equal("Welcome", Play.Get<GUIText>("Ligne1").text);
+			Assert.True(Play.Get<GUIText>("Ligne1").enabled);
+			play.Run("click ButtonOk");
+			Dialogue plain = Play.Get<Dialogue>("Dialogue");
+			Assert.True(plain.GUIDialogue == null);
+			play.Run("frames 25");
+			Assert.Equal(Color.red, Play.Get<GUIText>("Ligne2").color);
+			Assert.True(Play.Get<GUITexture>("Option2").enabled);
+			Assert.False(Play.Get<GUITexture>("Option3").enabled);
+			Assert.Null(GameObject.Find("ButtonOk"));
+			play.Run("click Option2");
+			Dialogue options = Play.Get<Dialogue>("DialogueOptions");
+			Assert.Equal(2, options.selectedOption);
+			Assert.True(options.GUIDialogue == null);
+			options.OnTriggerEnter2D(GameEngine.instance.hero.collider2D);
+			plain.OnTriggerEnter2D(GameEngine.instance.hero.collider2D);
+			Assert.DoesNotContain("ShowDialogue", play.Run("frames 1"));
+		}
+	}
+
+	[Fact]
+	public void Job12_BackgroundPicture()
+	{
+		using (Folder folder = new Folder())
+		using (Play play = new Play())
+		{
+			play.Run("click btPlay", "frames 1", "gui Choose a Background picture");
+			Assert.Equal(new[] { "Choose png File", folder.Path, "Up", "pics", "Cancel", "Select" }, Play.Gui());
+			play.Run("gui2 pics");
+			Assert.Equal(new[] { "bad.png", "picture.png" }, Play.Gui().Skip(4).Take(2));
+			play.Run("gui2 picture.png", "frames 1");
+			Renderer background = GameObject.FindWithTag("Background").renderer;
+			Assert.Equal("#.#\n##.", background.material.mainTexture.ToString());
+			Assert.Equal(System.IO.Path.Combine(folder.Path, "pics", "picture.png"), Play.Get<PngFileFinder>("PngFileFinder").m_textPath);
+			Assert.Contains("Incorrect texture", play.Run("gui Choose a Background picture", "gui2 pics", "gui2 bad.png", "frames 1"));
+			Assert.Equal("#.#\n##.", background.material.mainTexture.ToString());
+			play.Run("gui Choose a Background picture", "gui2 pics", "gui Up");
+			Assert.Equal(folder.Path, Play.Gui()[1]);
+			play.Run("gui Cancel");
+			Assert.Equal(new[] { " ", "Choose a Background picture" }, Play.Gui());
+			Assert.Null(Play.Get<PngFileFinder>("PngFileFinder").m_textPath);
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -63,6 +64,12 @@ public sealed class Play : IDisposable
 		Run("click btValidate", "frames 30");
 	}
 
+	/// <summary>The texts the last Repaint drew.</summary>
+	public static string[] Gui()
+	{
+		return Engine.GuiDrawn.Select(c => c.ToString()).ToArray();
+	}
+
 	public static T Get<T>(string name) where T : Component
 	{
 		return GameObject.Find(name).GetComponent<T>();
@@ -73,5 +80,27 @@ public sealed class Play : IDisposable
 	{
 		Console.SetOut(console);
 		Assert.DoesNotContain("[exception]", output.ToString());
+	}
+}
+
+/// <summary>The working directory for a test: a folder pics with a folder old, picture.png, a bad.png that is no image and a text file.</summary>
+public sealed class Folder : IDisposable
+{
+	readonly string before = Directory.GetCurrentDirectory();
+	public readonly string Path = Directory.CreateTempSubdirectory().FullName;
+
+	public Folder()
+	{
+		string pics = Directory.CreateDirectory(System.IO.Path.Combine(Path, "pics", "old")).Parent.FullName;
+		File.Copy(System.IO.Path.Combine(AppContext.BaseDirectory, "picture.png"), System.IO.Path.Combine(pics, "picture.png"));
+		File.WriteAllText(System.IO.Path.Combine(pics, "bad.png"), "not an image");
+		File.WriteAllText(System.IO.Path.Combine(pics, "notes.txt"), "not a png");
+		Directory.SetCurrentDirectory(Path);
+	}
+
+	public void Dispose()
+	{
+		Directory.SetCurrentDirectory(before);
+		Directory.Delete(Path, true);
 	}
 }

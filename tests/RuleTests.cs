@@ -1,3 +1,5 @@
+using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -48,6 +50,54 @@ public class RuleTests
 			Assert.True(canvas.IsDrawingGood());
 			Assert.NotSame(look, canvas.entiteCarac.textureCorps);
 			Assert.False(canvas.GridShown);
+		}
+	}
+
+	class ListProbe : MonoBehaviour
+	{
+		public string[] items = { "a", "b", "c" };
+		public int selected = -1, doubleClicked = -1;
+
+		void OnGUI()
+		{
+			selected = GUILayoutx.SelectionList(selected, items, i => doubleClicked = i);
+		}
+	}
+
+	[Fact]
+	public void SelectionList_AClickSelectsADoubleClickCallsBackAndAnEmptyListKeepsTheSelection()
+	{
+		using (Play play = new Play("EndScreen"))
+		{
+			ListProbe list = new GameObject("list").AddComponent<ListProbe>();
+			play.Run("frames 1", "gui b");
+			Assert.Equal(1, list.selected);
+			Assert.Contains("b (on)", Play.Gui());
+			Rect c = Engine.GuiDrawn[2].rect;
+			Engine.GuiInput(EventType.MouseDown, new Vector2(c.x + 1, c.y + 1), 2);
+			play.Run("frames 1");
+			Assert.Equal(2, list.doubleClicked);
+			Assert.Equal(1, list.selected);
+			list.items = new string[0];
+			play.Run("frames 1");
+			Assert.Equal(1, list.selected);
+		}
+	}
+
+	[Fact]
+	public void FileBrowser_ADirectoryBrowserListsNoFileAndSelectsTheFolder()
+	{
+		using (Folder folder = new Folder())
+		using (Play play = new Play("Level0"))
+		{
+			play.Run("gui Choose a Background picture");
+			PngFileFinder finder = Play.Get<PngFileFinder>("PngFileFinder");
+			FileBrowser browser = (FileBrowser)typeof(PngFileFinder).GetField("m_fileBrowser", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(finder);
+			browser.BrowserType = FileBrowserType.Directory;
+			play.Run("gui2 pics");
+			Assert.Equal(new[] { "Choose png File", Path.Combine(folder.Path, "pics"), "Up", "old", "Cancel", "Select" }, Play.Gui());
+			play.Run("gui Select");
+			Assert.Equal(Path.Combine(folder.Path, "pics"), finder.m_textPath);
 		}
 	}
 }
