@@ -199,7 +199,8 @@ public class Canvas : MonoBehaviour {
 				entiteCarac.UpdateCaracteristiques();
 			}
 			PixelInvisible();
-		} else {
+		}
+		else {
 			// IsDrawingGood then refuses it too.
 			textureCorps = null;
 			textureJambe = null;

@@ -25,8 +25,7 @@ namespace UnityEngine
 
 	public class GUIStyle
 	{
-		public string name;
-		public static implicit operator GUIStyle(string name) { return new GUIStyle { name = name }; }
+		public static implicit operator GUIStyle(string name) { return new GUIStyle(); }
 		public void Draw(Rect position, GUIContent content, bool isHover, bool isActive, bool on, bool hasKeyboardFocus)
 		{
 			Draw(position, content.text, isHover, isActive, on, hasKeyboardFocus);

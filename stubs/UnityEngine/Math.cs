@@ -49,7 +49,6 @@ namespace UnityEngine
 			q.euler = e;
 			return q;
 		}
-		public override string ToString() { return euler.ToString(); }
 	}
 
 	public struct Color
@@ -70,7 +69,6 @@ namespace UnityEngine
 		public float x, y, width, height;
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 		public bool Contains(Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
-		public override string ToString() { return string.Format("(x:{0}, y:{1}, width:{2}, height:{3})", x, y, width, height); }
 	}
 
 	public static class Mathf

@@ -14,7 +14,6 @@ namespace UnityEngine
 	{
 		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
 		internal static readonly bool[] mouseHeld = new bool[2], mouseDown = new bool[2], mouseUp = new bool[2];
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static bool GetMouseButton(int button) { return mouseHeld[button]; }
@@ -23,7 +22,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return Engine.DeltaTime; } }
-		public static float time { get { return Engine.time; } }
 	}
 
 	public static class Application
