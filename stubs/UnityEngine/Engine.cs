@@ -376,13 +376,14 @@ namespace UnityEngine
 			HashSet<Tuple<Collider2D, Collider2D>> now = new HashSet<Tuple<Collider2D, Collider2D>>();
 			List<Tuple<Collider2D, Collider2D>> entered = new List<Tuple<Collider2D, Collider2D>>();
 			Rigidbody2D[] bodies = colliders.Select(Body).ToArray();
+			Rect[] boxes = colliders.Select(Box).ToArray();
 			for (int i = 0; i < colliders.Length; i++)
 				for (int j = i + 1; j < colliders.Length; j++)
 				{
 					Collider2D a = colliders[i], b = colliders[j];
 					if (!a.isTrigger && !b.isTrigger || bodies[i] == null && bodies[j] == null || bodies[i] == bodies[j])
 						continue;
-					if (!Overlap(Box(a), Box(b)))
+					if (!Overlap(boxes[i], boxes[j]))
 						continue;
 					Tuple<Collider2D, Collider2D> pair = Tuple.Create(a, b);
 					now.Add(pair);
