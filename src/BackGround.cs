@@ -34,7 +34,7 @@ public class BackGround : MonoBehaviour {
 			// as an image.
 			if (tex.texelSize.x != 1f || tex.texelSize.y != 1f) {
 				texture = www.texture;
-				renderer.material.SetTexture(0, texture);
+				renderer.material.SetTexture("_MainTex", texture);
 			} else {
 				Debug.Log ("GameHandler.LoadTexture - Incorrect texture");
 			}

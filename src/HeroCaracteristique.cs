@@ -54,7 +54,7 @@ public class HeroCaracteristique : MonoBehaviour {
 	}
 	
 	private void UpdateTexture() {
-		corps.renderer.material.SetTexture(0, textureCorps);
-		jambe.renderer.material.SetTexture(0, textureJambe);
+		corps.renderer.material.SetTexture("_MainTex", textureCorps);
+		jambe.renderer.material.SetTexture("_MainTex", textureJambe);
 	}
 }

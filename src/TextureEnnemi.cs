@@ -30,19 +30,19 @@ public class TextureEnnemi : MonoBehaviour {
 			foreach(GameObject type in GameObject.FindGameObjectsWithTag("Enemy1")) {
 				Enemy temp = type.GetComponent<Enemy>();
 				if ( temp!=null ) {
-					type.renderer.material.SetTexture(0, textureEnnemi);
+					type.renderer.material.SetTexture("_MainTex", textureEnnemi);
 				}
 			}
 			foreach(GameObject type in GameObject.FindGameObjectsWithTag("Enemy2")) {
 				Enemy temp = type.GetComponent<Enemy>();
 				if ( temp!=null ) {
-					type.renderer.material.SetTexture(0, textureEnnemi);
+					type.renderer.material.SetTexture("_MainTex", textureEnnemi);
 				}
 			}
 			foreach(GameObject type in GameObject.FindGameObjectsWithTag("Enemy3")) {
 				Enemy temp = type.GetComponent<Enemy>();
 				if ( temp!=null ) {
-					type.renderer.material.SetTexture(0, textureEnnemi);
+					type.renderer.material.SetTexture("_MainTex", textureEnnemi);
 				}
 			}
 		}

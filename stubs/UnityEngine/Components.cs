@@ -13,7 +13,9 @@ namespace UnityEngine
 	{
 		public Color color = Color.white;
 		public Texture mainTexture;
-		public void SetTexture(int nameID, Texture texture) { mainTexture = texture; }
+		/// <summary>"_MainTex" is the main texture; as in the engine, a property id such as 0 names no slot here.</summary>
+		public void SetTexture(string propertyName, Texture texture) { if (propertyName == "_MainTex") mainTexture = texture; }
+		public void SetTexture(int nameID, Texture texture) { }
 		public override string ToString() { return "color " + color + (mainTexture == null ? "" : ", texture\n" + mainTexture); }
 	}
 
