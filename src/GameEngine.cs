@@ -254,6 +254,8 @@ public class GameEngine : MonoBehaviour {
 	}
 
 	void restartLevel(){
+		// The hero hidden for the enemy drawing is shown again, so the reloaded level finds it by tag.
+		hero.gameObject.SetActive(true);
 		Application.LoadLevel("Level"+levelID);
 	}
 

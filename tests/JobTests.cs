@@ -97,7 +97,9 @@ public class JobTests
 		using (Play play = new Play())
 		{
 			play.ToLevel1();
-			play.Run("load Level4", "frames 13");
+			Hero hero = GameEngine.instance.hero;
+			play.Run("load Level4", "frames 13", "click btRetry", "frames 13");
+			Assert.Same(hero, GameEngine.instance.hero);
 			Assert.Null(GameObject.FindWithTag("Hero"));
 			Canvas canvas = GameObject.FindWithTag("Canvas").GetComponent<Canvas>();
 			Assert.True(canvas.GridShown);
