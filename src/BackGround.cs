@@ -27,8 +27,8 @@ public class BackGround : MonoBehaviour {
 	/// </summary>
 	private bool loadDone = true;
 	void InitTexture() {
-		Texture2D tex = new Texture2D(1, 1);
 		if (www.isDone) {
+			Texture2D tex = new Texture2D(1, 1);
 		    www.LoadImageIntoTexture(tex);
 			// A 1x1 texture has texelSize 1, so an unchanged size means the download did not load
 			// as an image.
